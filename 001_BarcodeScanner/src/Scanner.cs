@@ -4,7 +4,7 @@ using Honeywell.DataCollection.WinCE;
 using Honeywell.DataCollection.Decoding;
 using Honeywell.DataCollection.WinCE.Decoding;
 using CYBEREL.Common.Lib.Helpers;
-using GenericBarcode.GenericBarcode;
+using static GenericBarcode.GenericBarcode;
 
 namespace BarcodeScanner
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using GenericBarcode.GenericBarcode;
+using static GenericBarcode.GenericBarcode;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 

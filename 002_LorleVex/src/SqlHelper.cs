@@ -96,6 +96,11 @@ namespace LorleVex
         }
 
 
+        public static DataTable Query(string query)
+        {
+            return Query(query, new SqlParameter[0]);
+        }
+
         public static DataTable Query(string query, SqlParameter[] parameters)
         {
             // The connection is created and opened on first use; after that, Query relies on it
