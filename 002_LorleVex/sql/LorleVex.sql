@@ -1,0 +1,11 @@
+-- Working database (Config.DBName): each table with the columns that the program reads or writes.
+CREATE TABLE Sklady (ID int IDENTITY(1,1) PRIMARY KEY, Nazev nvarchar(50) NOT NULL)
+CREATE TABLE SKz (ID int IDENTITY(1,1) PRIMARY KEY, RefSklad int NOT NULL, IDS nvarchar(30) NOT NULL, Nazev nvarchar(100) NOT NULL, EAN nvarchar(30) NULL, StavZ int NOT NULL DEFAULT 0, ObjedP int NOT NULL DEFAULT 0, Rezer int NOT NULL DEFAULT 0, VPrUmisteni nvarchar(20) NULL)
+CREATE TABLE VTbUzivatele (ID int IDENTITY(1,1) PRIMARY KEY, UserName nvarchar(50) NOT NULL, Heslo nvarchar(50) NOT NULL)
+CREATE TABLE VTbDoklady (ID int IDENTITY(1,1) PRIMARY KEY, RefVPrCreator int NOT NULL, VPrDatCreate datetime NOT NULL, RefVPrTypDokladu int NOT NULL, VPrDoExport bit NOT NULL, VPrRefFromSklad int NULL, VPrRefToSklad int NULL)
+CREATE TABLE VTbDokladypol (ID int IDENTITY(1,1) PRIMARY KEY, RefAg int NOT NULL, VPrEAN nvarchar(30) NULL, VPrMnozstvi int NOT NULL, VPrUmisteni nvarchar(20) NULL, VPrRefSKz int NOT NULL, VPrKod nvarchar(30) NULL, VPrNazev nvarchar(100) NULL)
+CREATE TABLE OBJ (ID int IDENTITY(1,1) PRIMARY KEY, Cislo nvarchar(20) NOT NULL)
+CREATE TABLE OBJpol (ID int IDENTITY(1,1) PRIMARY KEY, RefAg int NOT NULL, RefSKz int NOT NULL, SText nvarchar(100) NOT NULL, Mnozstvi int NOT NULL, VPrNacteno bit NOT NULL DEFAULT 0)
+CREATE TABLE VTbPickUpList (ID int IDENTITY(1,1) PRIMARY KEY, Nazev nvarchar(50) NOT NULL)
+CREATE TABLE VTbPickUpListpol (ID int IDENTITY(1,1) PRIMARY KEY, RefAg int NOT NULL, VPrOBJID int NOT NULL, VPrKontejner nvarchar(20) NULL, VPrPreskocit bit NOT NULL DEFAULT 0)
+CREATE TABLE VTbInventura (ID int IDENTITY(1,1) PRIMARY KEY, RefSklad int NOT NULL, RefSKz int NOT NULL, VPrUmisteni nvarchar(20) NULL, VPrMnozstvi int NOT NULL, RefVPrCreator int NOT NULL, VPrDatCreate datetime NOT NULL)
