@@ -2,6 +2,7 @@
 // It holds only the members that BarcodeScanner.Scanner calls. While connected, each line of the
 // program's standard input is one good read, raised as DecodeEvent on the UI thread.
 using System;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -48,28 +49,32 @@ namespace Honeywell.DataCollection.WinCE.Decoding
         public bool AutoSounds { get; set; }
 
         private volatile bool _connected;
+        private Control _invoker;
 
         public void EnableSymbology(SymID symbology, bool enable)
         {
         }
 
         /// <summary>
-        /// Reads standard input on a background thread and posts each line to the thread that
+        /// Reads standard input on a background thread and hands each line to the thread that
         /// connected, so a handler may touch forms and show message boxes.
         /// </summary>
         public void Connect()
         {
             _connected = true;
-            SynchronizationContext context = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+            _invoker = new Control();
+            _invoker.CreateControl();
+            TextReader input = Console.In;
             Thread reader = new Thread(() =>
             {
                 string line;
-                while (_connected && (line = Console.In.ReadLine()) != null)
+                while (_connected && (line = input.ReadLine()) != null)
                 {
                     DecodeBase.DecodeEventArgs e = new DecodeBase.DecodeEventArgs();
                     e.DecodeResults.rResult = Result.SUCCESS;
                     e.DecodeResults.pchMessage = line.Trim();
-                    context.Post(state => { if (_connected && DecodeEvent != null) DecodeEvent(this, e); }, null);
+                    if (_connected)
+                        _invoker.BeginInvoke((MethodInvoker)(() => { if (_connected && DecodeEvent != null) DecodeEvent(this, e); }));
                 }
             });
             reader.IsBackground = true;
