@@ -143,11 +143,13 @@ namespace LorleVex
             // ShowDialog blocks until the document screen closes, so this menu stays open beneath
             // it.
             dF.ShowDialog();
+            dF.Dispose();
         }
         private void prevodBtn_Click(object sender, EventArgs e)
         {
             DokladForm dF = new DokladForm(_user, 1, -1);
             dF.ShowDialog();
+            dF.Dispose();
         }
         /// <summary>
         /// Hooked to the buttons as well as the form, since KeyPreview is not set and keys reach
@@ -167,6 +169,7 @@ namespace LorleVex
         {
             DokladyTempSelectForm dtF = new DokladyTempSelectForm(_user);
             dtF.ShowDialog();
+            dtF.Dispose();
         }
 	}
 }

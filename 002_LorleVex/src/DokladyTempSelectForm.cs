@@ -134,6 +134,7 @@ namespace LorleVex
             DataRow row = _temp.Rows[tempListBox.SelectedIndex];
             DokladForm dF = new DokladForm(_user, Convert.ToInt32(row["RefDokladType"]), Convert.ToInt32(row["ID"]));
             dF.ShowDialog();
+            dF.Dispose();
         }
 
         void backBtn_Click(object sender, EventArgs e)

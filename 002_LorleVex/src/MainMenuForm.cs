@@ -193,24 +193,28 @@ namespace LorleVex
             PickUpListForm pu = new PickUpListForm(_user);            
             // Each screen is modal, so the menu waits until it is closed.
             pu.ShowDialog();
+            pu.Dispose();
         }
 
         void dokladyBtn_Click(object sender, EventArgs e)
         {
             DokladSelectForm doklady = new DokladSelectForm(_user);
             doklady.ShowDialog();
+            doklady.Dispose();
         }
 
         void invBtn_Click(object sender, EventArgs e)
         {
             InvSelectForm inv = new InvSelectForm(_user);            
             inv.ShowDialog();
+            inv.Dispose();
         }
 
         void loginBtn_Click(object sender, EventArgs e)
         {
             LoginForm loginForm = new LoginForm(_user, false);
             loginForm.ShowDialog();
+            loginForm.Dispose();
             // The user changes only when the login form was not left with back; otherwise the
             // previous user stays.
             if (!loginForm.back)
@@ -224,6 +228,7 @@ namespace LorleVex
         {
             InfoForm info = new InfoForm(_user);            
             info.ShowDialog();
+            info.Dispose();
         }
 
         void MainMenuForm_Load(object sender, EventArgs e)
@@ -237,6 +242,7 @@ namespace LorleVex
         {
             UmisteniSkladForm umisteni = new UmisteniSkladForm(_user);
             umisteni.ShowDialog();
+            umisteni.Dispose();
         }
     }
 }

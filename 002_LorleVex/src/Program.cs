@@ -14,6 +14,7 @@ namespace LorleVex
 
             LoginForm login = new LoginForm(null, true);
             login.ShowDialog();
+            login.Dispose();
             // Back at the start leaves the program.
             if (!login.back)
             {

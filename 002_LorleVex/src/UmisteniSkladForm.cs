@@ -186,6 +186,7 @@ namespace LorleVex
             }
             UmisteniPolozkyForm polozky = new UmisteniPolozkyForm(_user, umisteniTextBox.Text, Convert.ToInt32(skladComboBox.SelectedValue));
             polozky.ShowDialog();
+            polozky.Dispose();
         }
 
         void backBtn_Click(object sender, EventArgs e)

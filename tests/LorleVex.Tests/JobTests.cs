@@ -35,7 +35,8 @@ namespace LorleVex.Tests
             all.Add(Ui.On<MainMenuForm>(f => Ui.Click(f, button)));
             all.AddRange(steps);
             all.Add(Ui.On<MainMenuForm>(f => Ui.Click(f, "exitBtn")));
-            Ui.Drive(() => new MainMenuForm(StandIn.Novak).ShowDialog(), all.ToArray());
+            using (MainMenuForm menu = new MainMenuForm(StandIn.Novak))
+                Ui.Drive(() => menu.ShowDialog(), all.ToArray());
         }
 
         [Fact]

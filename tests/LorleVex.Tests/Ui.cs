@@ -93,10 +93,8 @@ namespace LorleVex.Tests
             Application.ThreadException += onError;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 20;
-            List<Form> seen = new List<Form>();
             timer.Tick += (s, e) =>
             {
-                seen.AddRange(Application.OpenForms.Cast<Form>().Where(f => !seen.Contains(f)));
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
                 if (pending || failure != null)
                     return;
@@ -130,10 +128,6 @@ namespace LorleVex.Tests
             {
                 timer.Dispose();
                 Application.ThreadException -= onError;
-                // Mono's finalizer of an undisposed dialog lays out its owner, whose font may be
-                // gone by then; disposing the forms here, children first, keeps that away.
-                for (int i = seen.Count - 1; i >= 0; i--)
-                    seen[i].Dispose();
             }
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
