@@ -46,6 +46,10 @@ namespace BarcodeScanner
             catch (Exception ex)
             {
                 LogHelper.Instance.logMessage("BARCODE: FATAL ERROR: ", ex);
+                // A control that failed its settings is dropped, so the next Init builds a new one.
+                if (_control != null)
+                    _control.Dispose();
+                _control = null;
                 return false;
             }
             return true;
