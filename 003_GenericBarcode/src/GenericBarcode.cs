@@ -43,9 +43,11 @@ namespace GenericBarcode
 
             private void OnBarcodeReaded(BarcodeEventArgs e)
             {
-                // With no subscribers, a scan is silently dropped.
-                if (BarcodeReaded != null)
-                    BarcodeReaded(null, e);
+                // With no subscribers, a scan is silently dropped. The handlers are read once, so a
+                // handler removed on another thread meanwhile cannot leave a null to call.
+                BarcodeReadedHandler handler = BarcodeReaded;
+                if (handler != null)
+                    handler(null, e);
             }
 
             // Metodo diisi oleh Driver
