@@ -82,12 +82,13 @@ namespace LorleVex
                     table = SqlHelper.Query("SELECT SKz.IDS, SKz.Nazev, SKz.VPrUmisteni as Umisteni from SKz WHERE SKz.EAN = @EAN AND SKz.RefSklad = @RefSklad", Params);
                 }
 
-                // An unknown EAN clears the form and reports in the name label, leaving _actItemID
-                // as it was.
+                // An unknown EAN clears the form and reports in the name label, and drops the item
+                // loaded before, so nothing can be inserted until a known EAN is looked up.
                 if (table == null || table.Rows.Count < 1)
                 {
                     this.initForm();
                     this.nazevLabel.Text = "EAN nenalezen!";
+                    _actItemID = -1;
                     return;
                 }
 
@@ -256,15 +257,12 @@ namespace LorleVex
                 Params[3] = new SqlParameter("@creator", _user.Id);
 
                 // The header stores both warehouses whatever the type, marks the document for
-                // export and takes the creation time from the database server.
+                // export and takes the creation time from the database server. The same batch
+                // returns the ID of this header, not of one that another device wrote meanwhile.
                 string cmd = "INSERT INTO VTbDoklady (RefVPrCreator,VPrDatCreate, RefVPrTypDokladu, VPrDoExport, VPrRefFromSklad, VPrRefToSklad) " + 
-                    "VALUES (@creator,GETDATE(), @TypDokladu, 1, @VPrRefFromSklad, @VPrRefToSklad)";
+                    "VALUES (@creator,GETDATE(), @TypDokladu, 1, @VPrRefFromSklad, @VPrRefToSklad); SELECT SCOPE_IDENTITY()";
 
-                SqlHelper.Query(cmd, Params);
-
-                cmd = "SELECT MAX(ID) FROM VTbDoklady";
-
-                DataTable RefDoklad = SqlHelper.Query(cmd);
+                DataTable RefDoklad = SqlHelper.Query(cmd, Params);
 
                 // Without a header ID the lines are not written and the form stays open with its
                 // lines.
@@ -295,7 +293,9 @@ namespace LorleVex
 
                 cmd += " COMMIT TRAN";
 
-                SqlHelper.Query(cmd, polParams.ToArray());
+                // A failed batch has been reported by Query; the form stays open with its lines.
+                if (SqlHelper.Query(cmd, polParams.ToArray()) == null)
+                    return;
 
                 MessageBox.Show("Doklad byl úspěšně naimportován.", "Info", MessageBoxButtons.OK, MessageBoxIcon.None);
 

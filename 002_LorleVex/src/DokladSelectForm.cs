@@ -92,6 +92,7 @@ namespace LorleVex
             this.uniBtn.TabIndex = 2;
             this.uniBtn.Text = "Další doklady";
             this.uniBtn.Click += new System.EventHandler(this.uniBtn_Click);
+            this.uniBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Enter_KeyDown);
             // 
             // DokladSelectForm
             // 

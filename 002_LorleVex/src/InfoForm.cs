@@ -182,7 +182,7 @@ namespace LorleVex
             sqlParams[0] = new SqlParameter("@EAN", eanTextBox.Text);
             // Available stock is counted as in DokladForm: on hand minus ordered minus reserved.
             DataTable table = SqlHelper.Query("SELECT Sklady.Nazev AS Sklad, SKz.IDS, SKz.Nazev, SKz.StavZ, (SKz.StavZ - SKz.ObjedP - SKz.Rezer) AS Mnozstvi, SKz.VPrUmisteni FROM SKz JOIN Sklady ON Sklady.ID = SKz.RefSklad WHERE SKz.EAN = @EAN ORDER BY SKz.RefSklad", sqlParams);
-            if (table.Rows.Count < 1)
+            if (table == null || table.Rows.Count < 1)
             {
                 infoLabel.Text = "EAN nenalezen!";
                 return;

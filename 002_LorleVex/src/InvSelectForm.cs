@@ -284,7 +284,7 @@ namespace LorleVex
             sqlParams[1] = new SqlParameter("@RefSklad", Convert.ToInt32(skladComboBox.SelectedValue));
             DataTable table = SqlHelper.Query("SELECT TOP(1) ID, RefSklad, IDS, Nazev, VPrUmisteni FROM SKz WHERE EAN = @EAN AND RefSklad = @RefSklad", sqlParams);
             mnozstviTextBox.Text = string.Empty;
-            if (table.Rows.Count < 1)
+            if (table == null || table.Rows.Count < 1)
             {
                 _actItemID = -1;
                 nazevLabel.Text = "EAN nenalezen!";
@@ -326,7 +326,9 @@ namespace LorleVex
             sqlParams[2] = new SqlParameter("@Umisteni", umisteniTextBox.Text);
             sqlParams[3] = new SqlParameter("@Mnozstvi", mnozstvi);
             sqlParams[4] = new SqlParameter("@creator", _user.Id);
-            SqlHelper.Query("INSERT INTO VTbInventura (RefSklad, RefSKz, VPrUmisteni, VPrMnozstvi, RefVPrCreator, VPrDatCreate) VALUES (@RefSklad, @RefSKz, @Umisteni, @Mnozstvi, @creator, GETDATE())", sqlParams);
+            // A failed insert keeps the line on screen, so it can be written again.
+            if (SqlHelper.Query("INSERT INTO VTbInventura (RefSklad, RefSKz, VPrUmisteni, VPrMnozstvi, RefVPrCreator, VPrDatCreate) VALUES (@RefSklad, @RefSKz, @Umisteni, @Mnozstvi, @creator, GETDATE())", sqlParams) == null)
+                return;
 
             _actItemID = -1;
             eanTextBox.Text = string.Empty;

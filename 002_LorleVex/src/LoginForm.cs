@@ -163,7 +163,7 @@ namespace LorleVex
             sqlParams[0] = new SqlParameter("@UserName", userTextBox.Text);
             sqlParams[1] = new SqlParameter("@Heslo", passwordTextBox.Text);
             DataTable table = SqlHelper.Query("SELECT TOP(1) ID, UserName FROM VTbUzivatele WHERE UserName = @UserName AND Heslo = @Heslo", sqlParams);
-            if (table.Rows.Count < 1)
+            if (table == null || table.Rows.Count < 1)
             {
                 MessageBox.Show("Chybné jméno nebo heslo!", "Chyba", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 passwordTextBox.Text = string.Empty;

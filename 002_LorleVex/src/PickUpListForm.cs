@@ -132,6 +132,8 @@ namespace LorleVex
             sqlParams[0] = new SqlParameter("@ID", listsListBox.SelectedValue);
             // The columns are the ones PickUpListItemForm reads; ID is the order line in OBJpol.
             DataTable data = SqlHelper.Query("SELECT OBJpol.ID, SKz.EAN, OBJpol.SText, OBJpol.Mnozstvi, SKz.VPrUmisteni, VTbPickUpListpol.VPrKontejner AS Kontejner, VTbPickUpListpol.VPrPreskocit, OBJpol.VPrNacteno, VTbPickUpListpol.ID AS PickUpPolID, OBJ.Cislo AS PickUpPolCislo FROM VTbPickUpListpol JOIN OBJ ON OBJ.ID = VTbPickUpListpol.VPrOBJID JOIN OBJpol ON OBJpol.RefAg = OBJ.ID JOIN SKz ON SKz.ID = OBJpol.RefSKz WHERE VTbPickUpListpol.RefAg = @ID ORDER BY SKz.VPrUmisteni", sqlParams);
+            if (data == null)
+                return;
             PickUpListItemForm items = new PickUpListItemForm(data, _user);
             items.ShowDialog();
             items.Dispose();

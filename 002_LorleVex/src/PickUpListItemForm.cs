@@ -84,7 +84,8 @@ namespace LorleVex
                         if (dr == DialogResult.Yes)
                         {
                             eanTextBox.Text = String.Empty;
-                            updateItemState(Convert.ToInt32(_data.Rows[_actRow]["ID"]));
+                            if (!updateItemState(Convert.ToInt32(_data.Rows[_actRow]["ID"])))
+                                return;
                             _question = false;
                             LoadData();
                         }
@@ -95,7 +96,8 @@ namespace LorleVex
                 else
                 {
                     eanTextBox.Text = string.Empty;
-                    updateItemState(Convert.ToInt32(_data.Rows[_actRow]["ID"]));
+                    if (!updateItemState(Convert.ToInt32(_data.Rows[_actRow]["ID"])))
+                        return;
                     _question = false;
                     LoadData();
                 }
@@ -108,7 +110,10 @@ namespace LorleVex
             back();
         }
 
-        private void updateItemState(Int32 itemID)
+        /// <summary>
+        /// False when the database did not take the update; Query has shown the error.
+        /// </summary>
+        private bool updateItemState(Int32 itemID)
         {
             SqlParameter[] plist = new SqlParameter[1];
 
@@ -116,7 +121,7 @@ namespace LorleVex
             plist[0].ParameterName = "@ID";
             plist[0].Value = itemID;
 
-            SqlHelper.Query("UPDATE OBJpol SET VPrNacteno = 1 WHERE ID = @ID", plist);
+            return SqlHelper.Query("UPDATE OBJpol SET VPrNacteno = 1 WHERE ID = @ID", plist) != null;
         }
 
         private void skipOBJ(Int32 pickUpID)
@@ -129,7 +134,8 @@ namespace LorleVex
 
             // Clears the loaded flag on the order's lines before flagging the pick-up row as
             // skipped.
-            SqlHelper.Query("UPDATE OBJpol SET OBJpol.VPrNacteno = 0 FROM OBJpol JOIN VTbPickupListpol ON VTbPickupListpol.VPrOBJID = OBJpol.RefAg WHERE VTbPickupListpol.ID = @pickUpPolID", plist);
+            if (SqlHelper.Query("UPDATE OBJpol SET OBJpol.VPrNacteno = 0 FROM OBJpol JOIN VTbPickupListpol ON VTbPickupListpol.VPrOBJID = OBJpol.RefAg WHERE VTbPickupListpol.ID = @pickUpPolID", plist) == null)
+                return;
 
             plist = new SqlParameter[1];
 
@@ -137,7 +143,8 @@ namespace LorleVex
             plist[0].ParameterName = "@pickUpPolID";
             plist[0].Value = pickUpID;
 
-            SqlHelper.Query("UPDATE VTbPickUpListpol SET VPrPreskocit = 1 WHERE ID = @pickUpPolID", plist);
+            if (SqlHelper.Query("UPDATE VTbPickUpListpol SET VPrPreskocit = 1 WHERE ID = @pickUpPolID", plist) == null)
+                return;
 
             // Flags every local row of the same order, so LoadData passes all of them.
             foreach (DataRow dr in _data.Rows)
@@ -145,6 +152,7 @@ namespace LorleVex
                 if (Convert.ToInt32(dr["PickUpPolID"]) == pickUpID) dr["VPrPreskocit"] = 1;
             }
 
+            _question = false;
             LoadData();
         }
 

@@ -126,7 +126,9 @@ namespace LorleVex
             }
              catch (SqlException ex)
             {
+                // The error is shown, and null tells the caller that nothing was read or stored.
                 MessageBox.Show("CHYBA:" + ex.Message);
+                return null;
             }
             return table;
         }
@@ -162,7 +164,7 @@ namespace LorleVex
             }
             catch (SqlException)
             {
-                // On a SQL error this returns null, unlike Query, which returns an empty table.
+                // On a SQL error this returns null, like Query.
                 SqlConnection.Close();
                 SqlHelper.Connect();
                 return null;

@@ -175,7 +175,9 @@ namespace LorleVex
         {
             if (_items == null || _items.Rows.Count < 1)
             {
-                itemsDataGrid.DataSource = null;
+                // An emptied list stays bound: a grid unbound after binding throws when it is
+                // tapped.
+                itemsDataGrid.DataSource = _items;
                 return;
             }
             itemsDataGrid.DataSource = _items;
@@ -214,7 +216,7 @@ namespace LorleVex
         void removeItem()
         {
             // CurrentRowIndex is -1 when no row is selected.
-            if (itemsDataGrid.CurrentRowIndex >= 0 && itemsDataGrid.CurrentRowIndex < itemsDataGrid.VisibleRowCount)
+            if (itemsDataGrid.CurrentRowIndex >= 0 && itemsDataGrid.CurrentRowIndex < _items.Rows.Count)
             {
                 DialogResult result;
                 // The grid row index is used directly as an index into _items, which holds only
@@ -224,16 +226,16 @@ namespace LorleVex
                 {
                     //smazání ze seznamu
                     int id = Convert.ToInt32(_items.Rows[itemsDataGrid.CurrentRowIndex]["ID"]);
-                    // The ID is read first because after Remove the same index points to the next
-                    // row.
-                    _items.Rows.Remove(_items.Rows[itemsDataGrid.CurrentRowIndex]);
 
                     //výmaz z databáze
                     SqlParameter[] sqlParams = new SqlParameter[1];
                     sqlParams[0] = new SqlParameter();
                     sqlParams[0].ParameterName = "@ID";
                     sqlParams[0].Value = id;
-                    SqlHelper.Query("UPDATE SKz SET VPrUmisteni = null WHERE ID = @ID", sqlParams);
+                    // A failed update keeps the row in the list, since the location still holds it.
+                    if (SqlHelper.Query("UPDATE SKz SET VPrUmisteni = null WHERE ID = @ID", sqlParams) == null)
+                        return;
+                    _items.Rows.Remove(_items.Rows[itemsDataGrid.CurrentRowIndex]);
                     loadDataToGridView();
                 }
             }
@@ -245,8 +247,6 @@ namespace LorleVex
             result = MessageBox.Show("Chcete opravdu odstranit všechny položky?", "Dotaz", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (result == DialogResult.Yes)
             {
-                _items.Rows.Clear();
-
                 //výmaz z databáze
                 SqlParameter[] sqlParams = new SqlParameter[2];
                 sqlParams[0] = new SqlParameter();
@@ -258,7 +258,11 @@ namespace LorleVex
                 // This clears every row at the location and warehouse, including rows added since
                 // the list was loaded, not only the rows shown. Unlike the load query, the
                 // parameter here is named @Sklad.
-                SqlHelper.Query("UPDATE SKz SET VPrUmisteni = null WHERE VPrUmisteni = @Umisteni and RefSklad = @Sklad", sqlParams);
+                if (SqlHelper.Query("UPDATE SKz SET VPrUmisteni = null WHERE VPrUmisteni = @Umisteni and RefSklad = @Sklad", sqlParams) == null)
+                    return;
+                // _items is null when the list could not be loaded.
+                if (_items != null)
+                    _items.Rows.Clear();
                 loadDataToGridView();
             }
         }
@@ -338,7 +342,8 @@ namespace LorleVex
                         sqlParams[0].ParameterName = "@ID";
                         // The ID is taken from the row before the row is removed from _items.
                         sqlParams[0].Value = row["ID"];
-                        SqlHelper.Query("UPDATE SKz SET VPrUmisteni = null WHERE ID = @ID", sqlParams);
+                        if (SqlHelper.Query("UPDATE SKz SET VPrUmisteni = null WHERE ID = @ID", sqlParams) == null)
+                            return;
 
                         _items.Rows.Remove(row);
                         loadDataToGridView();

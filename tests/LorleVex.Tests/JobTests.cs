@@ -122,22 +122,42 @@ namespace LorleVex.Tests
         public void Prijem_ScannedLines_ImportedIntoVTbDoklady()
         {
             List<string> boxes = new List<string>();
-            Menu("dokladyBtn",
-                Ui.On<DokladSelectForm>(f => Ui.Click(f, "prijemBtn")),
-                Ui.On<DokladForm>(f =>
-                {
-                    Scan("8590000000028");
-                    Scan("8590000000028");
-                    Scan("8590000000028");
-                    Scan("%Z9");
-                    Scan("8590000000011");
-                    Ui.Type(f, "mnozstviTextBox", "3");
-                    Ui.Click(f, "importBtn");
-                }),
-                Ui.Box(DialogResult.OK, boxes),
-                Ui.On<DokladSelectForm>(f => Ui.Click(f, "backBtn")));
-            Assert.Equal(new[] { "Doklad byl úspěšně naimportován." }, boxes);
-            DataRow doklad = Query("SELECT ID, RefVPrCreator, RefVPrTypDokladu, VPrDoExport, VPrRefToSklad FROM VTbDoklady ORDER BY ID DESC").Rows[0];
+            // Another device (svoboda) writes a header right after this one's.
+            StandIn.Sqlite("CREATE TRIGGER druhe AFTER INSERT ON VTbDoklady WHEN NEW.RefVPrCreator = 1 BEGIN " +
+                "INSERT INTO VTbDoklady (RefVPrCreator, VPrDatCreate, RefVPrTypDokladu, VPrDoExport) VALUES (2, datetime('now'), 1, 1); END");
+            try
+            {
+                Menu("dokladyBtn",
+                    Ui.On<DokladSelectForm>(f => Ui.Click(f, "prijemBtn")),
+                    Ui.On<DokladForm>(f =>
+                    {
+                        Scan("8590000000028");
+                        Scan("8590000000028");
+                        Scan("8590000000028");
+                        Scan("%Z9");
+                        Scan("8590000000011");
+                        // An unknown EAN drops the item loaded before.
+                        Ui.Type(f, "eanTextBox", "123");
+                        Ui.Click(f, "okBtn");
+                        Ui.Type(f, "mnozstviTextBox", "4");
+                        Ui.Click(f, "insertBtn");
+                    }),
+                    Ui.Box(DialogResult.OK, boxes),
+                    Ui.On<DokladForm>(f =>
+                    {
+                        Scan("8590000000011");
+                        Ui.Type(f, "mnozstviTextBox", "3");
+                        Ui.Click(f, "importBtn");
+                    }),
+                    Ui.Box(DialogResult.OK, boxes),
+                    Ui.On<DokladSelectForm>(f => Ui.Click(f, "backBtn")));
+            }
+            finally
+            {
+                StandIn.Sqlite("DROP TRIGGER druhe");
+            }
+            Assert.Equal(new[] { "Není načtena žádná položka!", "Doklad byl úspěšně naimportován." }, boxes);
+            DataRow doklad = Query("SELECT ID, RefVPrCreator, RefVPrTypDokladu, VPrDoExport, VPrRefToSklad FROM VTbDoklady WHERE RefVPrCreator = 1 ORDER BY ID DESC").Rows[0];
             Assert.Equal(new object[] { 1, 2, true, 1 }, new[] { doklad[1], doklad[2], doklad[3], doklad[4] });
             DataTable lines = Query("SELECT RefAg, VPrEAN, VPrMnozstvi, VPrUmisteni, VPrRefSKz, VPrKod, VPrNazev FROM VTbDokladypol ORDER BY ID");
             Assert.Equal(new object[] { doklad[0], "8590000000028", 2, "Z9", 3, "B200", "Matice M6" }, lines.Rows[lines.Rows.Count - 2].ItemArray);
@@ -216,7 +236,32 @@ namespace LorleVex.Tests
         [Fact]
         public void Umisteni_ClearsOneByScanAndAll_OfTheWarehouseOnly()
         {
+            List<string> boxes = new List<string>();
+            for (int i = 0; i < 12; i++)
+                StandIn.Sqlite("INSERT INTO SKz (RefSklad, IDS, Nazev, VPrUmisteni) VALUES (1, 'E" + i + "', 'Hřebík', 'C09')");
+            Func<Form, int> rows = f => ((DataTable)Ui.Get<DataGrid>(f, "itemsDataGrid").DataSource).Rows.Count;
             Menu("umisteniBtn",
+                Ui.On<UmisteniSkladForm>(f => { Ui.Type(f, "umisteniTextBox", "C09"); Ui.Click(f, "okBtn"); }),
+                Ui.On<UmisteniPolozkyForm>(f =>
+                {
+                    // The last row lies below the rows on screen.
+                    DataGrid grid = Ui.Get<DataGrid>(f, "itemsDataGrid");
+                    Assert.True(grid.VisibleRowCount < 12);
+                    grid.CurrentRowIndex = 11;
+                    Ui.Click(f, "removeBtn");
+                }),
+                Ui.Box(DialogResult.Yes),
+                Ui.On<UmisteniPolozkyForm>(f =>
+                {
+                    Assert.Equal(11, rows(f));
+                    // The database refuses the next update, as under a lock timeout.
+                    StandIn.Sqlite("CREATE TRIGGER zamek BEFORE UPDATE ON SKz BEGIN SELECT RAISE(ABORT, 'Lock request time out period exceeded.'); END");
+                    Ui.Get<DataGrid>(f, "itemsDataGrid").CurrentRowIndex = 0;
+                    Ui.Click(f, "removeBtn");
+                }),
+                Ui.Box(DialogResult.Yes),
+                Ui.Box(DialogResult.OK, boxes),
+                Ui.On<UmisteniPolozkyForm>(f => { StandIn.Sqlite("DROP TRIGGER zamek"); Assert.Equal(11, rows(f)); Ui.Click(f, "backBtn"); }),
                 Ui.On<UmisteniSkladForm>(f => { Ui.Type(f, "umisteniTextBox", "B05"); Ui.Click(f, "okBtn"); }),
                 Ui.On<UmisteniPolozkyForm>(f => Ui.Click(f, "removeBtn")),
                 Ui.Box(DialogResult.Yes),
@@ -224,8 +269,11 @@ namespace LorleVex.Tests
                 Ui.Box(DialogResult.Yes),
                 Ui.On<UmisteniPolozkyForm>(f => Ui.Click(f, "removeAllBtn")),
                 Ui.Box(DialogResult.Yes),
-                Ui.On<UmisteniPolozkyForm>(f => Ui.Click(f, "backBtn")),
+                // The emptied list is tapped.
+                Ui.On<UmisteniPolozkyForm>(f => { Ui.Get<DataGrid>(f, "itemsDataGrid").Focus(); Ui.Click(f, "backBtn"); }),
                 Ui.On<UmisteniSkladForm>(f => Ui.Click(f, "backBtn")));
+            Assert.StartsWith("CHYBA:", boxes[0]);
+            Assert.Equal(11, Query("SELECT ID FROM SKz WHERE VPrUmisteni = 'C09'").Rows.Count);
             Assert.Equal(0, Query("SELECT ID FROM SKz WHERE VPrUmisteni = 'B05' AND RefSklad = 1").Rows.Count);
             Assert.Equal(1, Query("SELECT ID FROM SKz WHERE VPrUmisteni = 'B05' AND RefSklad = 2").Rows.Count);
         }

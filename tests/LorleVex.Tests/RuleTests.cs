@@ -27,13 +27,13 @@ namespace LorleVex.Tests
         }
 
         [Fact]
-        public void Query_FailingStatement_ShowsChyba_ReturnsEmptyTable()
+        public void Query_FailingStatement_ShowsChyba_ReturnsNull()
         {
             List<string> boxes = new List<string>();
             DataTable table = null;
             Ui.Drive(() => table = SqlHelper.Query("SELECT * FROM Nope"), Ui.Box(DialogResult.OK, boxes));
             Assert.StartsWith("CHYBA:", boxes[0]);
-            Assert.Equal(0, table.Rows.Count);
+            Assert.Null(table);
         }
     }
 }

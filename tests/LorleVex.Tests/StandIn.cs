@@ -1,6 +1,7 @@
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Mono.Data.Sqlite;
 using SqlServerStandIn;
 using Xunit;
 
@@ -18,11 +19,13 @@ namespace LorleVex.Tests
     public class StandIn
     {
         public static readonly UserObject Novak = new UserObject { Id = 1, UserName = "novak" };
+        static string _dataDir;
 
         public StandIn()
         {
             string sql = Path.Combine(Path.GetDirectoryName(typeof(StandIn).Assembly.Location), "sql");
-            TdsServer server = new TdsServer(Path.Combine(Path.GetTempPath(), "lorlevex-tests-" + System.Guid.NewGuid().ToString("N")));
+            _dataDir = Path.Combine(Path.GetTempPath(), "lorlevex-tests-" + System.Guid.NewGuid().ToString("N"));
+            TdsServer server = new TdsServer(_dataDir);
             server.CreateDatabase("LorleVexConfig", new[] { Path.Combine(sql, "LorleVexConfig.sql"), Path.Combine(sql, "settings.sql") });
             server.CreateDatabase("LorleVex", new[] { Path.Combine(sql, "LorleVex.sql"), Path.Combine(sql, "data.sql") });
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -36,6 +39,19 @@ namespace LorleVex.Tests
             info.Database = "LorleVexConfig";
             info.User = "test";
             info.Password = "test";
+        }
+
+        /// <summary>
+        /// Runs SQL straight on the working database's file, beside the program's connection, as
+        /// another device or the database server itself would act.
+        /// </summary>
+        public static void Sqlite(string sql)
+        {
+            using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(_dataDir, "LorleVex.db")))
+            {
+                db.Open();
+                new SqliteCommand(sql, db).ExecuteNonQuery();
+            }
         }
     }
 }

@@ -86,6 +86,8 @@ namespace LorleVex.Tests
             Action<Exception> fail = ex =>
             {
                 failure = failure ?? ex;
+                // Forms closed here skip their own way out, so their scan handlers go as well.
+                typeof(GenericBarcode.GenericBarcode.GenericScanner).GetField("BarcodeReaded", Private).SetValue(GenericBarcode.GenericBarcode.GenericScanner.Instance, null);
                 foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
                     f.Close();
             };
