@@ -173,14 +173,12 @@ namespace LorleVex
 
         void loadDataToGridView()
         {
+            // An emptied list stays bound: a grid unbound after binding throws when it is tapped.
+            itemsDataGrid.DataSource = _items;
             if (_items == null || _items.Rows.Count < 1)
             {
-                // An emptied list stays bound: a grid unbound after binding throws when it is
-                // tapped.
-                itemsDataGrid.DataSource = _items;
                 return;
             }
-            itemsDataGrid.DataSource = _items;
             DataGridTableStyle itemsStyle = new DataGridTableStyle();
             // The style applies only while MappingName equals the bound table's name.
             itemsStyle.MappingName = _items.TableName;
