@@ -69,11 +69,13 @@ namespace LorleVex.Tests
         [Fact]
         public void MenuLogin_BackKeepsUser_SignInChangesIt()
         {
+            // The menu shows the user once its login dialog has returned and been disposed.
+            LoginForm login = null;
             Menu("loginBtn",
-                Ui.On<LoginForm>(f => Ui.Click(f, "backBtn")),
-                Ui.On<MainMenuForm>(f => { Assert.Equal("Přihlášen: novak", Text(f, "statusLabel")); Ui.Click(f, "loginBtn"); }),
-                Ui.On<LoginForm>(f => { Ui.Type(f, "userTextBox", "svoboda"); Ui.Type(f, "passwordTextBox", "tajne"); Ui.Key(f, Keys.Enter); }),
-                Ui.On<MainMenuForm>(f => Assert.Equal("Přihlášen: svoboda", Text(f, "statusLabel"))));
+                Ui.On<LoginForm>(f => { login = f; Ui.Click(f, "backBtn"); }),
+                Ui.On<MainMenuForm>(f => { Assert.Equal("Přihlášen: novak", Text(f, "statusLabel")); Ui.Click(f, "loginBtn"); }, f => login.IsDisposed),
+                Ui.On<LoginForm>(f => { login = f; Ui.Type(f, "userTextBox", "svoboda"); Ui.Type(f, "passwordTextBox", "tajne"); Ui.Key(f, Keys.Enter); }),
+                Ui.On<MainMenuForm>(f => Assert.Equal("Přihlášen: svoboda", Text(f, "statusLabel")), f => login.IsDisposed));
         }
 
         [Fact]
