@@ -140,7 +140,7 @@ namespace LorleVex
         }
         private void prijemBtn_Click(object sender, EventArgs e)
         {
-            DokladForm dF = new DokladForm(_user, 2, -1);
+            DokladForm dF = new DokladForm(_user, DokladForm.PRIJEMKA, -1);
             // ShowDialog blocks until the document screen closes, so this menu stays open beneath
             // it.
             dF.ShowDialog();
@@ -148,7 +148,7 @@ namespace LorleVex
         }
         private void prevodBtn_Click(object sender, EventArgs e)
         {
-            DokladForm dF = new DokladForm(_user, 1, -1);
+            DokladForm dF = new DokladForm(_user, DokladForm.PREVODKA, -1);
             dF.ShowDialog();
             dF.Dispose();
         }
