@@ -69,7 +69,7 @@ namespace LorleVex
                     Params[1].Value = _sklady.Rows[0]["RefFromSklad"];
                 }
 
-                DataTable table = new DataTable();
+                DataTable table;
                 if (_typDokladu == PREVODKA)
                 {
                     // Available stock is stock on hand minus ordered minus reserved. For example,
@@ -217,7 +217,7 @@ namespace LorleVex
             {
                 if (string.IsNullOrEmpty(this.mnozstviTextBox.Text))
                 {
-                    DialogResult dr = MessageBox.Show("U poslední položky není zadané množství, doklad bude vytvořen bez této položky! Chcete pokračovat?", "Upozornění", MessageBoxButtons.YesNo, MessageBoxIcon.Warning); ;
+                    DialogResult dr = MessageBox.Show("U poslední položky není zadané množství, doklad bude vytvořen bez této položky! Chcete pokračovat?", "Upozornění", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                     if (dr == DialogResult.No)
                     {
                         return;
