@@ -38,7 +38,7 @@ namespace LorleVex
             this.prijemBtn.TabIndex = 0;
             this.prijemBtn.Text = "Příjem na hlavní";
             this.prijemBtn.Click += new System.EventHandler(this.prijemBtn_Click);
-            this.prijemBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Enter_KeyDown);
+            this.prijemBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ESC_KeyDown);
             // 
             // prevodBtn
             // 
@@ -49,7 +49,7 @@ namespace LorleVex
             this.prevodBtn.TabIndex = 1;
             this.prevodBtn.Text = "Převod na pick-up";
             this.prevodBtn.Click += new System.EventHandler(this.prevodBtn_Click);
-            this.prevodBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Enter_KeyDown);
+            this.prevodBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ESC_KeyDown);
             // 
             // backBtn
             // 
@@ -60,7 +60,7 @@ namespace LorleVex
             this.backBtn.TabIndex = 3;
             this.backBtn.Text = "< Zpět";
             this.backBtn.Click += new System.EventHandler(this.backBtn_Click);
-            this.backBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Enter_KeyDown);
+            this.backBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ESC_KeyDown);
             // 
             // label1
             // 
@@ -92,7 +92,7 @@ namespace LorleVex
             this.uniBtn.TabIndex = 2;
             this.uniBtn.Text = "Další doklady";
             this.uniBtn.Click += new System.EventHandler(this.uniBtn_Click);
-            this.uniBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Enter_KeyDown);
+            this.uniBtn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ESC_KeyDown);
             // 
             // DokladSelectForm
             // 
@@ -110,7 +110,7 @@ namespace LorleVex
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "DokladSelectForm";
             this.Text = "DokladSelectForm";
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Enter_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ESC_KeyDown);
             this.ResumeLayout(false);
 
         }
@@ -156,7 +156,7 @@ namespace LorleVex
         /// Hooked to the buttons as well as the form, since KeyPreview is not set and keys reach
         /// the focused button, not the form. Escape closes, like the back button.
         /// </summary>
-        private void Enter_KeyDown(System.Object sender, System.Windows.Forms.KeyEventArgs e)
+        private void ESC_KeyDown(System.Object sender, System.Windows.Forms.KeyEventArgs e)
         {
             switch(e.KeyCode)
             {                
