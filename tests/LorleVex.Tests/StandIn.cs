@@ -39,6 +39,9 @@ namespace LorleVex.Tests
             info.Database = "LorleVexConfig";
             info.User = "test";
             info.Password = "test";
+            // The program's first query, at sign-in, connects; the tests that start at the menu
+            // come after it.
+            SqlHelper.Connect();
         }
 
         /// <summary>

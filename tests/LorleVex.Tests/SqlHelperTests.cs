@@ -7,10 +7,10 @@ using Xunit;
 namespace LorleVex.Tests
 {
     /// <summary>
-    /// The rules of SqlHelper that every job rests on.
+    /// The rules of SqlHelper that every screen rests on.
     /// </summary>
     [Collection("LorleVex")]
-    public class RuleTests
+    public class SqlHelperTests
     {
         [Fact]
         public void ConfigQuery_ReachesBaseDatabase_ThenBackToWorkingOne()

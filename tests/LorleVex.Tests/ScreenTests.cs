@@ -9,10 +9,10 @@ using static GenericBarcode.GenericBarcode;
 namespace LorleVex.Tests
 {
     /// <summary>
-    /// One test a job of the program, each from the main menu as a user goes.
+    /// The program as a user goes through it: its start, and each screen from the main menu.
     /// </summary>
     [Collection("LorleVex")]
-    public class JobTests
+    public class ScreenTests
     {
         static void Scan(string code)
         {
